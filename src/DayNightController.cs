@@ -58,6 +58,7 @@ public class DayNightController : ExtendedInteractiveObject
                 state = ObjectStateList.DayNightState.Night;
                 break;
         }
+        ObjectStateList._instance.dayNightState = state;
     }
 
     public void ToDay(float time)

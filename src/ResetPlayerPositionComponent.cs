@@ -16,7 +16,7 @@ public class ResetPlayerPositionComponent : MonoBehaviour
     {
         // Only resets while the house page is showing its child page, so touching this trigger
         // elsewhere is ignored.
-        if (other.tag.Equals("Player") && pageHouse.GetPageState() == PageBehavior.PageState.InChildPage)
+        if (other.tag.Equals("Player") && pageHouse.GetPageState() == ObjectStateList.PageState.PAGE_OPEN)
         {
             ResetPlayerPosition();
         }

@@ -20,7 +20,7 @@ public class SmokeController : ExtendedInteractiveObject {
 
 
     private void OnEnable() {
-        if (ObjectStateList._instance.dayNightState == ObjectStateList.DayNightState.DAY) {
+        if (ObjectStateList._instance.dayNightState == ObjectStateList.DayNightState.Day) {
             smallSmoke.gameObject.SetActive(true);
         }
     }

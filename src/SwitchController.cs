@@ -48,6 +48,7 @@ public class SwitchController : InteractiveObject {
             // Finish fires only after the final step's tween ends, not when the swipe is counted.
             if (currentRotateTimes == rotateTimes) {
                 isFinish = true;
+                ObjectStateList._instance.isUsed_Switch = true;
                 audio_switchInScene.PlayAudio(successClip);
                 MagnifySystem.Instance.Finish();
             }

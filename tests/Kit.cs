@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Does Unity's part for the tests: builds a scene as a scene file would and runs frames.
+/// </summary>
+static class Kit
+{
+    /// <summary>
+    /// Loads a fresh scene; objects made in build get Awake and OnEnable after it returns.
+    /// </summary>
+    public static void Load(Action build)
+    {
+        Engine.AddScene("Test", build);
+        Engine.LoadScene("Test");
+    }
+
+    public static T Add<T>(string name, float x = 0, float y = 0, float z = 0) where T : Component, new()
+    {
+        return Go(name, x, y, z).AddComponent<T>();
+    }
+
+    public static GameObject Go(string name, float x = 0, float y = 0, float z = 0, Component parent = null)
+    {
+        var go = new GameObject(name);
+        go.transform.position = new Vector3(x, y, z);
+        if (parent != null) go.transform.parent = parent.transform;
+        return go;
+    }
+
+    /// <summary>
+    /// Sets serialized fields in pairs of name and value.
+    /// </summary>
+    public static T Set<T>(T target, params object[] fields) where T : UnityEngine.Object
+    {
+        for (int i = 0; i < fields.Length; i += 2)
+            Engine.SetField(target, (string)fields[i], fields[i + 1]);
+        return target;
+    }
+
+    public static void Run(float seconds, float deltaTime = 0.02f)
+    {
+        for (float t = 0; t < seconds - 1e-4f; t += deltaTime)
+            Engine.Step(deltaTime);
+    }
+
+    public static AudioClip Clip(string name)
+    {
+        return new AudioClip { name = name };
+    }
+
+    /// <summary>
+    /// Names of the sounds played through the object's AudioSource.
+    /// </summary>
+    public static List<string> Played(Component c)
+    {
+        var source = c.GetComponent<AudioSource>();
+        return source == null ? new List<string>() : source.played.ConvertAll(clip => clip?.name);
+    }
+
+    /// <summary>
+    /// ObjectStateList, AstarPath and the designate points; returns the cat's point.
+    /// </summary>
+    public static Transform World()
+    {
+        Add<ObjectStateList>("ObjectStateList");
+        Add<AstarPath>("AstarPath");
+        var points = Add<DesignatePointManager>("DesignatePoints");
+        return Go("Cat", parent: points).transform;
+    }
+
+    public static ObjectStateList State => ObjectStateList._instance;
+}
