@@ -74,7 +74,7 @@ public class ElevatorController : MonoBehaviour
             cat.GetComponent<Pathfinding.AIDestinationSetter>().enabled = false;
             cat.GetComponent<Pathfinding.SimpleSmoothModifier>().enabled = false;
             // Remembers the parent so ReleaseCat can restore it.
-            oldCatParent = cat.transform.parent;
+            if (cat.transform.parent != elevator) oldCatParent = cat.transform.parent;
             cat.transform.parent = elevator;
         }
     }
