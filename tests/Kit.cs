@@ -43,6 +43,37 @@ static class Kit
         return target;
     }
 
+    /// <summary>
+    /// Adds the component with an AudioSystem beside it, as the scene's sounding objects have.
+    /// </summary>
+    public static T AddWithAudio<T>(string name, params object[] fields) where T : Component, new()
+    {
+        var go = Go(name);
+        go.AddComponent<AudioSystem>();
+        return Set(go.AddComponent<T>(), fields);
+    }
+
+    public static Transform Point(float x = 0, float y = 0, float z = 0)
+    {
+        return Go("Point", x, y, z).transform;
+    }
+
+    public static Collider AddCollider(Component target, float radius = 0.5f, bool isTrigger = false)
+    {
+        var collider = target.gameObject.AddComponent<Collider>();
+        collider.radius = radius;
+        collider.isTrigger = isTrigger;
+        return collider;
+    }
+
+    /// <summary>
+    /// A swipe with the given velocity, as GestureManager hands it on.
+    /// </summary>
+    public static void Swipe(InteractiveObject target, float velocityX, float velocityY)
+    {
+        target.Swipe(0, 0, 0, 0, velocityX, velocityY);
+    }
+
     public static void Run(float seconds, float deltaTime = 0.02f)
     {
         for (float t = 0; t < seconds - 1e-4f; t += deltaTime)
