@@ -63,7 +63,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material[] materials = { new Material() };
-        public Material material { get => materials[0]; set => materials[0] = value; }
+        public Material material => materials[0];
     }
 
     public class MeshRenderer : Renderer

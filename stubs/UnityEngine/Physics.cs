@@ -105,12 +105,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Orthographic, on a screen of pixelWidth by pixelHeight.
+    /// Orthographic, on a screen of 1000 by 1000 pixels.
     /// </summary>
     public class Camera : Behaviour
     {
+        const float pixelWidth = 1000, pixelHeight = 1000;
+
         public float orthographicSize = 5f;
-        public int pixelWidth = 1000, pixelHeight = 1000;
 
         public static Camera main => Engine.FindObjectOfType<Camera>(c => c.tag == "MainCamera");
 
