@@ -1,145 +1,168 @@
+using System.Collections.Generic;
 using System.Linq;
 using DigitalRubyShared;
 using Pathfinding;
 using UnityEngine;
 using Xunit;
-using PS = ObjectStateList.PageState;
 
 public class NavigationTests
 {
-    static Transform pt, cat;
+    static Transform catPoint, cat;
 
-    class Rec : InteractiveObject
+    /// <summary>
+    /// Notes each gesture GestureManager hands it.
+    /// </summary>
+    class RecordingObject : InteractiveObject
     {
-        public string log = "";
-        public Vector3 at;
+        public List<string> gestures = new List<string>();
+        public Vector3 tapPoint;
 
-        public override void Tap(float x, float y, float z)
+        public override void Tap(float tapPosX, float tapPosY, float tapPosZ)
         {
-            log += "T";
-            at = new Vector3(x, y, z);
+            gestures.Add("Tap");
+            tapPoint = new Vector3(tapPosX, tapPosY, tapPosZ);
         }
 
-        public override void DoubleTap(float x, float y, float z) => log += "D";
-
-        public override void Swipe(float sx, float sy, float ex, float ey, float vx, float vy) => log += "S";
-
-        public override string LongPressBegan(float x, float y, float z)
+        public override void DoubleTap(float tapPosX, float tapPosY, float tapPosZ)
         {
-            log += "B";
-            return "k";
+            gestures.Add("DoubleTap");
         }
 
-        public override void LongPressExecuting(float x, float y, float z, string tag) => log += tag;
+        public override void Swipe(float startX, float startY, float endX, float endY, float velocityX, float velocityY)
+        {
+            gestures.Add("Swipe");
+        }
+
+        public override string LongPressBegan(float startX, float startY, float startZ)
+        {
+            gestures.Add("LongPress");
+            return "pressTag";
+        }
+
+        public override void LongPressExecuting(float pressX, float pressY, float pressZ, string pressTag)
+        {
+            gestures.Add(pressTag);
+        }
     }
 
-    static Rec Touchable()
+    static RecordingObject AddTouchableScene()
     {
-        Kit.Add<Camera>("cam", 0, 0, -10).tag = "MainCamera";
-        Kit.Add<FingersScript>("f");
-        Kit.Add<GestureManager>("g");
-        var r = Kit.Add<Rec>("r", 1, 1, 0);
-        r.gameObject.AddComponent<Collider>().radius = 1;
-        return r;
+        Kit.Add<Camera>("Camera", 0, 0, -10).tag = "MainCamera";
+        Kit.Add<FingersScript>("Fingers");
+        Kit.Add<GestureManager>("GestureManager");
+        var recorder = Kit.Add<RecordingObject>("Recorder", 1, 1, 0);
+        Kit.AddCollider(recorder, 1);
+        return recorder;
     }
 
-    static void Touch(float x, float hold, float dx = 0, float after = 0.4f)
+    /// <summary>
+    /// Puts the finger down at (screenX, 600), holds it, lifts it moveX further right and waits.
+    /// </summary>
+    static void Touch(float screenX, float holdSeconds, float moveX = 0, float afterSeconds = 0.4f)
     {
-        Engine.SetPointer(new Vector3(x, 600, 0), true);
-        Kit.Run(hold);
-        Engine.SetPointer(new Vector3(x + dx, 600, 0), false);
-        Kit.Run(after);
+        Engine.SetPointer(new Vector3(screenX, 600, 0), true);
+        Kit.Run(holdSeconds);
+        Engine.SetPointer(new Vector3(screenX + moveX, 600, 0), false);
+        Kit.Run(afterSeconds);
     }
 
-    static void World()
+    static void AddCat()
     {
-        var c = Kit.Add<CatControler>("Cat");
-        c.gameObject.AddComponent<Rigidbody>();
-        c.gameObject.AddComponent<AIPath>();
-        c.gameObject.AddComponent<Collider>();
-        c.gameObject.layer = LayerMask.NameToLayer("Player");
-        cat = c.transform;
-        pt = Kit.World();
-        c.gameObject.AddComponent<AIDestinationSetter>().target = pt;
+        var catControler = Kit.Add<CatControler>("Cat");
+        catControler.gameObject.AddComponent<Rigidbody>();
+        catControler.gameObject.AddComponent<AIPath>();
+        Kit.AddCollider(catControler);
+        catControler.gameObject.layer = LayerMask.NameToLayer("Player");
+        cat = catControler.transform;
+        catPoint = Kit.World();
+        catControler.gameObject.AddComponent<AIDestinationSetter>().target = catPoint;
     }
 
-    static PageBehavior Page(string n, bool shown, params object[] f)
+    static PageBehavior AddPage(string name, bool shownAtStart, params object[] fields)
     {
-        var p = Kit.Add<PageBehavior>(n);
-        p.gameObject.AddComponent<AudioSystem>();
-        var none = new DoorBehavior[0];
-        Kit.Set(p, "pageFloor", Kit.Go("fl").transform, "pageWall", Kit.Go("wl").transform, "defaultActiveState", shown,
-            "pageObject", new GameObject[0], "flipDownDoors", none, "flipUpDoors", none, "flipAudioClips", new[] { Kit.Clip("flip") });
-        return Kit.Set(p, f);
+        var noDoors = new DoorBehavior[0];
+        var page = Kit.AddWithAudio<PageBehavior>(name, "pageFloor", Kit.Go("Floor").transform, "pageWall", Kit.Go("Wall").transform,
+            "defaultActiveState", shownAtStart, "pageObject", new GameObject[0], "flipDownDoors", noDoors, "flipUpDoors", noDoors,
+            "flipAudioClips", new[] { Kit.Clip("flip") });
+        return Kit.Set(page, fields);
     }
 
-    static DoorBehavior Door(float x, bool open)
+    static DoorBehavior AddDoor(float x, bool interactable)
     {
-        var d = Kit.Add<DoorBehavior>("door", x);
-        d.gameObject.AddComponent<AudioSystem>();
-        return Kit.Set(d, "detectionPos", d.transform, "checkRadius", 1f, "hasDoor", true, "doorHolder", Kit.Go("h").transform,
-            "openAudioClip", new[] { Kit.Clip("open") }, "lockDownAudioClip", new[] { Kit.Clip("lock") }, "interactable", open);
+        var door = Kit.AddWithAudio<DoorBehavior>("Door", "checkRadius", 1f, "hasDoor", true, "doorHolder", Kit.Go("DoorHolder").transform,
+            "openAudioClip", new[] { Kit.Clip("open") }, "lockDownAudioClip", new[] { Kit.Clip("lock") }, "interactable", interactable);
+        door.transform.position = new Vector3(x, 0, 0);
+        return Kit.Set(door, "detectionPos", door.transform);
     }
 
-    static string On(GameObject[] g) => string.Concat(g.Select(o => o.activeSelf ? 1 : 0));
+    /// <summary>
+    /// 1 for each active object and 0 for each inactive one, in order.
+    /// </summary>
+    static string ActivePattern(GameObject[] hintObjects)
+    {
+        return string.Concat(hintObjects.Select(hint => hint.activeSelf ? 1 : 0));
+    }
 
     [Fact]
     public void GuideShowsAndHidesHintsInOrderAndLoadsLevel2()
     {
-        var g = new GameObject[5];
-        var c = new CounterDownTrigger[6];
-        Engine.AddScene("Level2", () => Kit.Go("L2"));
+        var hintObjects = new GameObject[5];
+        var counters = new CounterDownTrigger[6];
+        var counterSeconds = new[] { 0, 1, 2, 1, 9, 0 };
+        Engine.AddScene("Level2", () => Kit.Go("Level2Object"));
         Kit.Load(() =>
         {
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < hintObjects.Length; i++)
+                hintObjects[i] = Kit.Go("Hint");
+            for (int i = 0; i < counters.Length; i++)
             {
-                if (i < 5) g[i] = Kit.Go("g");
-                c[i] = Kit.Add<CounterDownTrigger>("c");
-                c[i].maxTime = new[] { 0, 1, 2, 1, 9, 0 }[i];
+                counters[i] = Kit.Add<CounterDownTrigger>("Counter");
+                counters[i].maxTime = counterSeconds[i];
             }
-            Kit.Set(Kit.Add<GuideController>("G"), "trigger", new ExtendedInteractiveObject[0], "customTrigger", c, "guide", g);
+            Kit.Set(Kit.Add<GuideController>("Guide"), "trigger", new ExtendedInteractiveObject[0], "customTrigger", counters,
+                "guide", hintObjects);
         });
-        var m = EventManager.Instance;
-        Assert.Equal("10000", On(g));
+        var events = EventManager.Instance;
+        Assert.Equal("10000", ActivePattern(hintObjects));
         foreach (int id in new[] { 10001, 10002, 10003 })
-            m.TriggerIfNotTriggered(id);
-        Assert.Equal("01000", On(g));
+            events.TriggerIfNotTriggered(id);
+        Assert.Equal("01000", ActivePattern(hintObjects));
         Kit.Run(0.02f);
-        Assert.Equal("00100", On(g));
+        Assert.Equal("00100", ActivePattern(hintObjects));
         Kit.Run(1.1f);
-        Assert.Equal("00000", On(g));
+        Assert.Equal("00000", ActivePattern(hintObjects));
         Kit.Run(1);
-        Assert.Equal("00010", On(g));
+        Assert.Equal("00010", ActivePattern(hintObjects));
         Kit.Run(1.1f);
-        m.TriggerIfNotTriggered(100001);
-        Assert.Equal("00001", On(g));
-        m.TriggerIfNotTriggered(10005);
-        m.TriggerIfNotTriggered(10004);
-        Assert.Equal("00000", On(g));
-        Assert.Null(GameObject.Find("L2"));
+        events.TriggerIfNotTriggered(100001);
+        Assert.Equal("00001", ActivePattern(hintObjects));
+        events.TriggerIfNotTriggered(10005);
+        events.TriggerIfNotTriggered(10004);
+        Assert.Equal("00000", ActivePattern(hintObjects));
+        Assert.Null(GameObject.Find("Level2Object"));
         Kit.Run(0.02f);
-        Assert.NotNull(GameObject.Find("L2"));
+        Assert.NotNull(GameObject.Find("Level2Object"));
     }
 
     [Fact]
     public void GesturesReachTheObjectUnderTheFinger()
     {
-        Rec r = null;
-        Kit.Load(() => r = Touchable());
+        RecordingObject recorder = null;
+        Kit.Load(() => recorder = AddTouchableScene());
         Touch(600, 0.02f);
-        Assert.True(r.at == new Vector3(1, 1, -1));
+        Assert.True(recorder.tapPoint == new Vector3(1, 1, -1));
         Touch(600, 0.02f, 0, 0.1f);
         Touch(600, 0.02f);
         Touch(600, 0.1f, 300);
         Touch(600, 0.6f);
-        Assert.Matches("^TTTDSBkk+$", r.log);
+        Assert.Matches("^Tap Tap Tap DoubleTap Swipe LongPress( pressTag){2,}$", string.Join(" ", recorder.gestures));
     }
 
     [Fact]
     public void NoGestureWhileFingersDisabledOrMagnifyLocked()
     {
-        Rec r = null;
-        Kit.Load(() => r = Touchable());
+        RecordingObject recorder = null;
+        Kit.Load(() => recorder = AddTouchableScene());
         Kit.Run(0.02f);
         FingersScript.Instance.enabled = false;
         Touch(600, 0.02f);
@@ -149,37 +172,37 @@ public class NavigationTests
         Touch(600, 0.6f);
         MagnifySystem.Instance.Release();
         Touch(600, 0.02f);
-        Assert.Equal("T", r.log);
+        Assert.Equal(new[] { "Tap" }, recorder.gestures);
     }
 
     [Fact]
     public void WalkableAndOpenPageMoveTheCatsPoint()
     {
-        WalkableBehavior w = null;
-        PageBehavior p = null, shut = null;
+        WalkableBehavior walkable = null;
+        PageBehavior openPage = null, closedPage = null;
         Kit.Load(() =>
         {
-            World();
-            w = Kit.Add<WalkableBehavior>("w");
-            p = Page("p", true, "pageState", PS.PAGE_OPEN);
-            shut = Page("s", true);
+            AddCat();
+            walkable = Kit.Add<WalkableBehavior>("Walkable");
+            openPage = AddPage("OpenPage", true, "pageState", ObjectStateList.PageState.PAGE_OPEN);
+            closedPage = AddPage("ClosedPage", true);
         });
-        void Is(float x) => Assert.True(pt.position == new Vector3(x, 0, 0));
+        void AssertCatPointAt(float x) => Assert.True(catPoint.position == new Vector3(x, 0, 0));
         Kit.Run(0.02f);
-        w.Tap(1, 0, 0);
-        Is(1);
-        w.DoubleTap(2, 0, 0);
-        Is(2);
-        w.LongPressExecuting(3, 0, 0, w.LongPressBegan(0, 0, 0));
-        w.LongPressExecuting(9, 0, 0, "x");
-        shut.Tap(9, 0, 0);
-        shut.LongPressExecuting(9, 0, 0, "Walkable");
-        Is(3);
-        p.Tap(4, 0, 0);
-        Is(4);
-        p.DoubleTap(5, 0, 0);
-        Is(5);
-        p.LongPressExecuting(6, 0, 0, p.LongPressBegan(0, 0, 0));
+        walkable.Tap(1, 0, 0);
+        AssertCatPointAt(1);
+        walkable.DoubleTap(2, 0, 0);
+        AssertCatPointAt(2);
+        walkable.LongPressExecuting(3, 0, 0, walkable.LongPressBegan(0, 0, 0));
+        walkable.LongPressExecuting(9, 0, 0, "OtherTag");
+        closedPage.Tap(9, 0, 0);
+        closedPage.LongPressExecuting(9, 0, 0, "Walkable");
+        AssertCatPointAt(3);
+        openPage.Tap(4, 0, 0);
+        AssertCatPointAt(4);
+        openPage.DoubleTap(5, 0, 0);
+        AssertCatPointAt(5);
+        openPage.LongPressExecuting(6, 0, 0, openPage.LongPressBegan(0, 0, 0));
         Kit.Run(1.4f);
         Assert.True(cat.position == new Vector3(6, 0, 0));
     }
@@ -187,80 +210,83 @@ public class NavigationTests
     [Fact]
     public void PageFlipsDownShowingNextAndUpShowingPrevious()
     {
-        PageBehavior p = null, prev = null, next = null;
-        PageFlipTrigger t = null;
-        GameObject o = null;
+        PageBehavior page = null, previousPage = null, nextPage = null;
+        PageFlipTrigger flipTrigger = null;
+        GameObject pageObject = null;
         Kit.Load(() =>
         {
-            World();
-            prev = Page("prev", false);
-            next = Page("next", false);
-            p = Page("p", true, "previousPage", prev, "nextPage", next, "pageObject", new[] { o = Kit.Go("o") });
-            t = Kit.Add<PageFlipTrigger>("t");
-            t.page = p;
-            t.triggerState = PS.PAGE_OPEN;
+            AddCat();
+            previousPage = AddPage("PreviousPage", false);
+            nextPage = AddPage("NextPage", false);
+            pageObject = Kit.Go("PageObject");
+            page = AddPage("Page", true, "previousPage", previousPage, "nextPage", nextPage, "pageObject", new[] { pageObject });
+            flipTrigger = Kit.Add<PageFlipTrigger>("FlipTrigger");
+            flipTrigger.page = page;
+            flipTrigger.triggerState = ObjectStateList.PageState.PAGE_OPEN;
         });
-        int done = 0;
-        t.OnCompleteEvent += () => done++;
-        var body = cat.GetComponent<Rigidbody>();
+        int completions = 0;
+        flipTrigger.OnCompleteEvent += () => completions++;
+        var catBody = cat.GetComponent<Rigidbody>();
         Kit.Run(0.02f);
-        Assert.False(next.gameObject.activeSelf || prev.gameObject.activeSelf || done > 0);
-        p.Swipe(0, 0, 0, 0, 0, -1);
-        Assert.True(next.gameObject.activeSelf && Kit.State.isFliping && body.isKinematic);
+        Assert.False(nextPage.gameObject.activeSelf || previousPage.gameObject.activeSelf || completions > 0);
+        Kit.Swipe(page, 0, -1);
+        Assert.True(nextPage.gameObject.activeSelf && Kit.State.isFliping && catBody.isKinematic);
         Kit.Run(5);
-        Assert.Equal((PS.PAGE_OPEN, 270f, 1), (p.GetPageState(), p.transform.eulerAngles.x, done));
-        Assert.False(Kit.State.isFliping || body.isKinematic || o.activeSelf);
-        Assert.Equal(new[] { "flip" }, Kit.Played(p));
-        p.Swipe(0, 0, 0, 0, 0, 1);
-        Assert.True(prev.gameObject.activeSelf && o.activeSelf);
+        Assert.Equal(ObjectStateList.PageState.PAGE_OPEN, page.GetPageState());
+        Assert.Equal(270f, page.transform.eulerAngles.x);
+        Assert.Equal(1, completions);
+        Assert.False(Kit.State.isFliping || catBody.isKinematic || pageObject.activeSelf);
+        Assert.Equal(new[] { "flip" }, Kit.Played(page));
+        Kit.Swipe(page, 0, 1);
+        Assert.True(previousPage.gameObject.activeSelf && pageObject.activeSelf);
         Kit.Run(5);
-        Assert.Equal(PS.PAGE_CLOSE, p.GetPageState());
-        Assert.False(next.gameObject.activeSelf || t.gameObject.activeSelf);
+        Assert.Equal(ObjectStateList.PageState.PAGE_CLOSE, page.GetPageState());
+        Assert.False(nextPage.gameObject.activeSelf || flipTrigger.gameObject.activeSelf);
     }
 
     [Fact]
     public void DoorOpensOnSwipeUpAndLetsTheCatIn()
     {
-        DoorBehavior d = null;
+        DoorBehavior door = null;
         Kit.Load(() =>
         {
-            World();
-            d = Door(3, true);
+            AddCat();
+            door = AddDoor(3, true);
         });
         Kit.Run(0.02f);
-        d.Swipe(0, 0, 0, 0, 0, 1);
+        Kit.Swipe(door, 0, 1);
         Kit.Run(0.1f);
-        Assert.False(d.RequestEntrance());
-        d.Tap(0, 0, 0);
-        Assert.True(pt.position == d.transform.position);
+        Assert.False(door.RequestEntrance());
+        door.Tap(0, 0, 0);
+        Assert.True(catPoint.position == door.transform.position);
         Kit.Run(1);
-        Assert.True(d.RequestEntrance());
-        Assert.Equal(new[] { "open" }, Kit.Played(d));
+        Assert.True(door.RequestEntrance());
+        Assert.Equal(new[] { "open" }, Kit.Played(door));
     }
 
     [Fact]
     public void LockedOrWrongWayDoorKeepsItsPageShutUntilOneLetsTheCatIn()
     {
-        DoorBehavior d = null, k = null;
-        PageBehavior p = null;
+        DoorBehavior lockedDoor = null, door = null;
+        PageBehavior page = null;
         Kit.Load(() =>
         {
-            World();
-            k = Door(0, false);
-            d = Door(0, true);
-            p = Page("p", true, "flipDownDoors", new[] { k, d });
+            AddCat();
+            lockedDoor = AddDoor(0, false);
+            door = AddDoor(0, true);
+            page = AddPage("Page", true, "flipDownDoors", new[] { lockedDoor, door });
         });
         Kit.Run(0.02f);
-        k.Swipe(0, 0, 0, 0, 0, 1);
-        d.Swipe(0, 0, 0, 0, 0, -1);
+        Kit.Swipe(lockedDoor, 0, 1);
+        Kit.Swipe(door, 0, -1);
         Kit.Run(0.1f);
-        p.Swipe(0, 0, 0, 0, 0, -1);
-        Assert.Equal(PS.PAGE_CLOSE, p.GetPageState());
-        Assert.Equal(new[] { "lock" }, Kit.Played(k));
-        Assert.Empty(Kit.Played(d));
-        d.Swipe(0, 0, 0, 0, 0, 1);
+        Kit.Swipe(page, 0, -1);
+        Assert.Equal(ObjectStateList.PageState.PAGE_CLOSE, page.GetPageState());
+        Assert.Equal(new[] { "lock" }, Kit.Played(lockedDoor));
+        Assert.Empty(Kit.Played(door));
+        Kit.Swipe(door, 0, 1);
         Kit.Run(0.1f);
-        p.Swipe(0, 0, 0, 0, 0, -1);
-        Assert.Equal(PS.PAGE_FLIPDOWN, p.GetPageState());
+        Kit.Swipe(page, 0, -1);
+        Assert.Equal(ObjectStateList.PageState.PAGE_FLIPDOWN, page.GetPageState());
     }
 }

@@ -5,26 +5,30 @@ using Xunit;
 
 public class PartTests
 {
-    class Chain : ExtendedInteractiveObject
+    class CompletingObject : ExtendedInteractiveObject
     {
-        public void One(int i) => Complete(i);
-        public void All() => CompleteAll();
-        public void Clean() => CleanCompleteObjects();
+        public new void Complete(int index) => base.Complete(index);
+        public new void CompleteAll() => base.CompleteAll();
+        public new void CleanCompleteObjects() => base.CleanCompleteObjects();
     }
 
-    static T Bub<T>(int id, params object[] f) where T : BubbleComponent, new()
+    static T AddBubble<T>(int bubbleId, params object[] fields) where T : BubbleComponent, new()
     {
-        Engine.AddResource("Bubble/" + id, Kit.Add<SpriteRenderer>("B").gameObject);
-        var c = Kit.Add<T>("C");
-        return Kit.Set(Kit.Set(c, "bubbleID", id, "bubblePoint", c.gameObject), f);
+        Engine.AddResource("Bubble/" + bubbleId, Kit.Add<SpriteRenderer>("Bubble").gameObject);
+        var component = Kit.Add<T>(typeof(T).Name);
+        return Kit.Set(Kit.Set(component, "bubbleID", bubbleId, "bubblePoint", component.gameObject), fields);
     }
 
-    static string On(params Component[] cs) =>
-        string.Concat(Array.ConvertAll(cs, c => c.GetComponentInChildren<SpriteRenderer>().gameObject.activeSelf ? 1 : 0));
-
-    static IEnumerator Gen(bool fail)
+    // 1 for each bubble shown, 0 for each hidden.
+    static string ShownBubbles(params Component[] components)
     {
-        yield return "s";
+        return string.Concat(Array.ConvertAll(components,
+            component => component.GetComponentInChildren<SpriteRenderer>().gameObject.activeSelf ? 1 : 0));
+    }
+
+    static IEnumerator SevenAfterText(bool fail)
+    {
+        yield return "text";
         if (fail)
             throw new InvalidOperationException();
         yield return 7;
@@ -33,84 +37,89 @@ public class PartTests
     [Fact]
     public void BubblesShowForTimeOrOnEvent()
     {
-        BubbleComponent a = null, b = null, r = null;
-        Kit.Load(() =>
+        BubbleComponent[] bubbles = null;
+        Kit.Load(() => bubbles = new BubbleComponent[]
         {
-            a = Bub<BubbleLastingComponent>(1, "bubbleLastingTime", 1);
-            b = Bub<BubbleLastingUsingTriggerComponent>(2, "bubbledelayTime", 0.5f, "bubbleLastingTime", 1f);
-            r = Bub<BubbleRepeatUsingTriggerComponent>(3, "bubbleIntervalTime", 1);
+            AddBubble<BubbleLastingComponent>(1, "bubbleLastingTime", 1),
+            AddBubble<BubbleLastingUsingTriggerComponent>(2, "bubbledelayTime", 0.5f, "bubbleLastingTime", 1f),
+            AddBubble<BubbleRepeatUsingTriggerComponent>(3, "bubbleIntervalTime", 1),
         });
         Assert.Null(ResourceInterface.InstantiateGO("Bubble/9", null, false));
-        Assert.Equal("100", On(a, b, r));
+        Assert.Equal("100", ShownBubbles(bubbles));
+        // Event 0 is the default triggerID.
         EventManager.Instance.TriggerIfNotTriggered(0);
-        foreach (var (t, on) in new[] { (0f, "101"), (0.6f, "111"), (0.6f, "010"), (1f, "001") })
+        foreach (var (seconds, shown) in new[] { (0f, "101"), (0.6f, "111"), (0.6f, "010"), (1f, "001") })
         {
-            Kit.Run(t);
-            Assert.Equal(on, On(a, b, r));
+            Kit.Run(seconds);
+            Assert.Equal(shown, ShownBubbles(bubbles));
         }
     }
 
     [Fact]
     public void TriggersAndChainsComplete()
     {
-        Kit.Load(() => { });
-        var d = Kit.Add<CounterDownTrigger>("D");
-        var s = Kit.Add<SceneTrigger>("S");
-        d.maxTime = s.delayTriggerTime = 1;
-        s.gameObject.AddComponent<Collider>().isTrigger = true;
-        Kit.Add<Collider>("P").tag = "Player";
-        int n = 0;
-        d.OnCompleteEvent += () => n++;
-        s.OnCompleteEvent += () => n += 10;
+        CounterDownTrigger countdown = null;
+        SceneTrigger sceneTrigger = null;
+        Kit.Load(() =>
+        {
+            countdown = Kit.Add<CounterDownTrigger>("Countdown");
+            sceneTrigger = Kit.Add<SceneTrigger>("SceneTrigger");
+            countdown.maxTime = sceneTrigger.delayTriggerTime = 1;
+            Kit.AddCollider(sceneTrigger, isTrigger: true);
+            Kit.Add<Collider>("Player").tag = "Player";
+        });
+        int count = 0;
+        countdown.OnCompleteEvent += () => count++;
+        sceneTrigger.OnCompleteEvent += () => count += 10;
         Kit.Run(0.9f);
-        Assert.Equal(0, n);
+        Assert.Equal(0, count);
         Kit.Run(0.3f);
-        Assert.True(n == 11 && !d.gameObject.activeSelf && !s.gameObject.activeSelf);
-        var c = Kit.Add<Chain>("C");
-        var h = Kit.Add<OnCompleteActiveComponent>("H");
-        var v = Kit.Add<OnCompleteActiveComponent>("V");
-        v.SetActiveOnComplete = true;
-        v.gameObject.SetActive(false);
-        Kit.Set(c, "onCompleteObjs", new ExtendedInteractiveObject[] { h, v });
-        c.OnCompleteEvent += () => n++;
-        c.One(1);
-        c.One(2);
-        Assert.True(n == 13 && h.gameObject.activeSelf && v.gameObject.activeSelf);
-        c.All();
-        Assert.True(n == 14 && !h.gameObject.activeSelf && v.gameObject.activeSelf);
-        c.Clean();
-        Assert.Throws<NullReferenceException>(c.All);
+        Assert.True(count == 11 && !countdown.gameObject.activeSelf && !sceneTrigger.gameObject.activeSelf);
+        var chain = Kit.Add<CompletingObject>("Chain");
+        var hiding = Kit.Add<OnCompleteActiveComponent>("Hiding");
+        var showing = Kit.Add<OnCompleteActiveComponent>("Showing");
+        showing.SetActiveOnComplete = true;
+        showing.gameObject.SetActive(false);
+        Kit.Set(chain, "onCompleteObjs", new ExtendedInteractiveObject[] { hiding, showing });
+        chain.OnCompleteEvent += () => count++;
+        chain.Complete(1);
+        chain.Complete(2);
+        Assert.True(count == 13 && hiding.gameObject.activeSelf && showing.gameObject.activeSelf);
+        chain.CompleteAll();
+        Assert.True(count == 14 && !hiding.gameObject.activeSelf && showing.gameObject.activeSelf);
+        chain.CleanCompleteObjects();
+        Assert.Throws<NullReferenceException>(chain.CompleteAll);
     }
 
     [Fact]
     public void AudioPlaysLoopsAndStops()
     {
-        Kit.Load(() => { });
-        var m = Kit.Add<AudioSource>("M");
-        m.gameObject.AddComponent<AudioManager>().Play(Kit.Clip("m"));
-        var s = Kit.Add<AudioSystem>("S");
-        s.PlayAudio(Kit.Clip("o"));
+        AudioManager manager = null;
+        Kit.Load(() => manager = Kit.Add<AudioSource>("Music").gameObject.AddComponent<AudioManager>());
+        manager.Play(Kit.Clip("music"));
+        var audio = Kit.Add<AudioSystem>("AudioSystem");
+        audio.PlayAudio(Kit.Clip("once"));
         for (int i = 0; i < 40; i++)
-            s.PlayAudio(new[] { Kit.Clip("a"), Kit.Clip("b") });
-        var p = Kit.Played(s);
-        Assert.True(m.played[0].name == "m" && p.Contains("a") && p.Contains("b"));
-        var src = s.GetComponent<AudioSource>();
-        s.PlayLoopAudio(Kit.Clip("l"));
-        Assert.True(src.loop && src.isPlaying && src.clip.name == "l" && src.played.Count == 42);
-        s.StopAudio();
-        Assert.False(src.isPlaying);
+            audio.PlayAudio(new[] { Kit.Clip("one"), Kit.Clip("two") });
+        var played = Kit.Played(audio);
+        Assert.True(Kit.Played(manager)[0] == "music" && played.Contains("one") && played.Contains("two"));
+        var source = audio.GetComponent<AudioSource>();
+        audio.PlayLoopAudio(Kit.Clip("loop"));
+        Assert.True(source.loop && source.isPlaying && source.clip.name == "loop" && source.played.Count == 42);
+        audio.StopAudio();
+        Assert.False(source.isPlaying);
     }
 
     [Fact]
     public void CoroutineGivesValueOrRethrows()
     {
         Kit.Load(() => { });
-        var h = Kit.Add<MonoBehaviour>("H");
-        var ok = h.StartCoroutine<int>(Gen(false));
-        var bad = h.StartCoroutine<int>(Gen(true));
+        var host = Kit.Add<MonoBehaviour>("Host");
+        var succeeding = host.StartCoroutine<int>(SevenAfterText(false));
+        var failing = host.StartCoroutine<int>(SevenAfterText(true));
         Kit.Run(0.1f);
-        Assert.Equal(7, ok.Value);
-        Assert.Throws<InvalidOperationException>(() => bad.Value);
+        Assert.Equal(7, succeeding.Value);
+        Assert.Throws<InvalidOperationException>(() => failing.Value);
     }
 
     [Fact]
@@ -118,32 +127,37 @@ public class PartTests
     {
         TablaSenoCoseno.initSenCos();
         Assert.True(TablaSenoCoseno.SenArray[90] == 1 && TablaSenoCoseno.CosArray[0] == 1);
-        Kit.Load(() => { });
-        var t = Kit.Set(Kit.Add<TrackPoint>("T"), "trackingObject", Kit.Go("O", 1, 2).transform, "positionOffset", Vector3.right);
-        t.trackingAxis.axisX = true;
-        var pp = Kit.Add<PathPointControler>("PP", 5);
-        var top = pp.gameObject.AddComponent<MeshRenderer>();
-        var bot = Kit.Add<MeshRenderer>("B");
-        pp.gameObject.AddComponent<SetRenderQueue>();
-        Kit.Set(pp, "renderer_Top", top, "renderer_Bottom", bot, "checkRadius", 1f);
-        var p = Kit.Add<Collider>("P", 5);
-        p.gameObject.layer = LayerMask.NameToLayer("Player");
-        var m = Kit.Set(Kit.Add<MouseTailControler>("M"), "cam", Kit.Add<Camera>("C", 0, 0, -10));
-        var w = Kit.Add<Rigidbody>("W");
-        w.gameObject.AddComponent<ExampleWheelController>().acceleration = 1000;
+        MeshRenderer top = null, bottom = null;
+        MouseTailControler tail = null;
+        Rigidbody wheel = null;
+        Kit.Load(() =>
+        {
+            var pathPoint = Kit.Add<PathPointControler>("PathPoint", 5);
+            top = pathPoint.gameObject.AddComponent<MeshRenderer>();
+            bottom = Kit.Add<MeshRenderer>("Bottom");
+            pathPoint.gameObject.AddComponent<SetRenderQueue>();
+            Kit.Set(pathPoint, "renderer_Top", top, "renderer_Bottom", bottom, "checkRadius", 1f);
+            tail = Kit.Set(Kit.Add<MouseTailControler>("MouseTail"), "cam", Kit.Add<Camera>("Camera", 0, 0, -10));
+            wheel = Kit.Add<Rigidbody>("Wheel");
+            wheel.gameObject.AddComponent<ExampleWheelController>().acceleration = 1000;
+        });
+        var tracker = Kit.Set(Kit.Add<TrackPoint>("Tracker"), "trackingObject", Kit.Point(1, 2), "positionOffset", Vector3.right);
+        tracker.trackingAxis.axisX = true;
+        var player = Kit.Add<Collider>("Player", 5);
+        player.gameObject.layer = LayerMask.NameToLayer("Player");
         Engine.SetPointer(new Vector3(600, 300, 0), false);
         Engine.SetKey(KeyCode.UpArrow, true);
         Engine.SetKey(KeyCode.DownArrow, true);
         Kit.Run(0.1f);
         Engine.SetKey(KeyCode.UpArrow, false);
         Engine.SetKey(KeyCode.DownArrow, false);
-        Assert.Equal(-100, w.angularVelocity.x, 2);
-        Assert.Equal(new Vector3(2, 0, 0), t.transform.position);
-        Assert.Equal(new Vector3(1, -2, -10), m.transform.position);
+        Assert.Equal(-100, wheel.angularVelocity.x, 2); // up wins
+        Assert.Equal(new Vector3(2, 0, 0), tracker.transform.position);
+        Assert.Equal(new Vector3(1, -2, -10), tail.transform.position);
         Assert.Equal(3000, top.material.renderQueue);
-        Assert.False(top.enabled || bot.enabled);
-        p.transform.position = Vector3.zero;
+        Assert.False(top.enabled || bottom.enabled);
+        player.transform.position = Vector3.zero;
         Kit.Run(0.02f);
-        Assert.True(top.enabled && bot.enabled);
+        Assert.True(top.enabled && bottom.enabled);
     }
 }

@@ -3,303 +3,286 @@ using DigitalRubyShared;
 using DragonBones;
 using UnityEngine;
 using Xunit;
-using static Kit;
-using static ObjectStateList.DayNightState;
-using static ObjectStateList.OwlState;
-using static ObjectStateList.PageState;
 
 public class WorldTests
 {
-    static OwlRayController owl;
-    static UnityArmatureComponent arm;
-    static PageBehavior page;
-    static Transform cat, pl, s;
-    static FingersScript fs;
-    static FireController fc;
-    static FireSupporterController fb;
-    static GameObject h, g, jar;
+    static FireController fire;
+    static FireSupporterController bellows;
+    static GameObject bigFire;
+    static OwlRayController owlRay;
+    static UnityArmatureComponent owlArmature;
+    static PageBehavior owlPage;
+    static FingersScript fingers;
+    static Transform catPoint, player;
 
-    static T A<T>(string n, params object[] f) where T : Component => A<T>(Go(n), f);
-
-    static T A<T>(GameObject g, params object[] f) where T : Component
+    static void Reenable(Component component)
     {
-        if (!g.GetComponent<AudioSystem>()) g.AddComponent<AudioSystem>();
-        return Set(g.AddComponent<T>(), f);
-    }
-
-    static Transform P(float x = 0, float y = 0) => Go("p", x, y).transform;
-
-    static GameObject G(Component p = null) => Go("g", parent: p);
-
-    static GameObject Off(GameObject g)
-    {
-        g.SetActive(false);
-        return g;
-    }
-
-    static AudioClip C(string n) => Clip(n);
-
-    static (string, float) An => (arm.animation.lastAnimationName, arm.animation.timeScale);
-
-    static Vector3 V(float z) => new Vector3(0, 0, z);
-
-    static void Sw(InteractiveObject o, float vx, float vy) => o.Swipe(0, 0, 0, 0, vx, vy);
-
-    static void Tr(Component c, float r = 0.5f, bool t = true)
-    {
-        var k = c.gameObject.AddComponent<Collider>();
-        (k.radius, k.isTrigger) = (r, t);
-    }
-
-    static void At(float x)
-    {
-        pl.position = new Vector3(x, 0, 0);
-        Run(0.06f);
-    }
-
-    static void Re(Component c)
-    {
-        c.gameObject.SetActive(false);
-        c.gameObject.SetActive(true);
+        component.gameObject.SetActive(false);
+        component.gameObject.SetActive(true);
     }
 
     [Fact]
     public void DayNightSyncsFollowersOnEnable()
     {
-        DayNightController d = null;
-        UnityArmatureComponent b = null;
-        Load(() =>
+        SquirrelController squirrel = null;
+        UnityArmatureComponent bear = null;
+        GameObject followers = null, nightLight = null, jar = null;
+        Transform smallSmoke = null;
+        Kit.Load(() =>
         {
-            World();
-            d = A<DayNightController>("D", "animTime", 1f);
-            (g, h, jar, s, b) = (G(), G(), G(), P(), A<UnityArmatureComponent>("B"));
-            A<LightContol>(h, "activeObjects", new[] { g }, "deactiveObjects", new[] { G() }, "detectState", Night);
-            A<SmokeController>(h, "smallSmoke", s, "bigSmoke", P());
-            A<SquirrelController>(h, "armature", b);
-            A<BearSleepOrRunController>(h, "bear", b, "jar", jar, "bearSleepAudioClip", C("snore"));
+            Kit.World();
+            (nightLight, jar, smallSmoke, bear) = (Kit.Go("Light"), Kit.Go("Jar"), Kit.Point(), Kit.Add<UnityArmatureComponent>("Bear"));
+            followers = Kit.AddWithAudio<BearSleepOrRunController>("Followers", "jar", jar, "bearSleepAudioClip", Kit.Clip("snore"),
+                "bear", bear).gameObject;
+            Kit.Set(followers.AddComponent<LightContol>(), "activeObjects", new[] { nightLight }, "deactiveObjects", new GameObject[0],
+                "detectState", ObjectStateList.DayNightState.Night);
+            Kit.Set(followers.AddComponent<SmokeController>(), "smallSmoke", smallSmoke, "bigSmoke", Kit.Point());
+            squirrel = Kit.Set(followers.AddComponent<SquirrelController>(), "armature", Kit.Add<UnityArmatureComponent>("Squirrel"));
         });
-        Run(0.02f);
-        var sq = h.GetComponent<SquirrelController>();
-        Assert.True(!g.activeSelf && s.gameObject.activeSelf && sq.GetInteractable() && !b.gameObject.activeSelf && !jar.activeSelf);
-        b.FrameEvent("Bear_Sleep");
-        Assert.Empty(Played(h.transform));
-        d.OnComplete();
-        Re(h.transform);
-        b.FrameEvent("Bear_Sleep");
-        Assert.True(g.activeSelf && !sq.GetInteractable() && b.gameObject.activeSelf && jar.activeSelf && b.animation.isPlaying);
-        Assert.Equal(new[] { "snore" }, Played(h.transform));
-        d.OnComplete();
-        Assert.Equal(Day, State.dayNightState);
+        var dayNight = Kit.Add<DayNightController>("DayNight");
+        Kit.Run(0.02f);
+        Assert.True(!nightLight.activeSelf && smallSmoke.gameObject.activeSelf && squirrel.GetInteractable()
+            && !bear.gameObject.activeSelf && !jar.activeSelf);
+        bear.FrameEvent("Bear_Sleep");
+        Assert.Empty(Kit.Played(followers.transform));
+        dayNight.OnComplete();
+        Reenable(followers.transform);
+        bear.FrameEvent("Bear_Sleep");
+        Assert.True(nightLight.activeSelf && !squirrel.GetInteractable() && bear.gameObject.activeSelf && jar.activeSelf
+            && bear.animation.isPlaying);
+        Assert.Equal(new[] { "snore" }, Kit.Played(followers.transform));
+        dayNight.OnComplete();
+        Assert.Equal(ObjectStateList.DayNightState.Day, Kit.State.dayNightState);
     }
 
-    static void Fire(ObjectStateList.DayNightState d)
+    static void BuildFire()
     {
-        Load(() =>
+        Kit.Load(() =>
         {
-            World();
-            (h, g) = (Off(G()), Off(G()));
-            fc = A<FireController>(G(h.transform), "smallFire", s = P(), "bigFire", g.transform, "maxSupportTimes", 2, "bigFireAudioClip", C("big"));
-            fb = A<FireSupporterController>(G(h.transform), "onCompleteObjs", new ExtendedInteractiveObject[] { fc });
-            A<UnityArmatureComponent>(fb.gameObject);
+            Kit.World();
+            bigFire = Kit.Go("BigFire");
+            bigFire.SetActive(false);
+            fire = Kit.AddWithAudio<FireController>("Fire", "smallFire", Kit.Point(), "bigFire", bigFire.transform, "maxSupportTimes", 2,
+                "bigFireAudioClip", Kit.Clip("big"));
+            bellows = Kit.AddWithAudio<FireSupporterController>("Bellows", "onCompleteObjs", new ExtendedInteractiveObject[] { fire });
+            bellows.gameObject.AddComponent<UnityArmatureComponent>();
         });
-        State.dayNightState = d;
-        h.SetActive(true);
-        Run(0.02f);
+        Kit.Run(0.02f);
     }
 
     [Fact]
     public void BellowsGrowTheFireAtNight()
     {
-        Fire(Night);
-        Sw(fb, 0, -1);
-        Run(2.1f);
-        Sw(fb, 0, 1);
-        Run(1.1f);
-        Assert.False(g.activeSelf);
-        Sw(fb, 0, -1);
-        Run(1.1f);
-        Assert.True(g.activeSelf && !s.gameObject.activeSelf && Played(fc).Contains("big"));
-        Assert.Equal((Day, FLY), (State.dayNightState, State.owlState));
+        BuildFire();
+        Kit.State.dayNightState = ObjectStateList.DayNightState.Night;
+        Reenable(fire);
+        Kit.Swipe(bellows, 0, -1);
+        Kit.Run(2.1f);
+        Kit.Swipe(bellows, 0, 1);
+        Kit.Run(1.1f);
+        Assert.False(bigFire.activeSelf);
+        Kit.Swipe(bellows, 0, -1);
+        Kit.Run(1.1f);
+        Assert.True(bigFire.activeSelf && !fire.smallFire.gameObject.activeSelf && Kit.Played(fire).Contains("big"));
+        Assert.Equal((ObjectStateList.DayNightState.Day, ObjectStateList.OwlState.FLY), (Kit.State.dayNightState, Kit.State.owlState));
     }
 
     [Fact]
     public void FireCountsOnlyAtNight()
     {
-        Fire(Day);
-        fc.OnComplete();
-        fc.OnComplete();
-        Assert.False(g.activeSelf);
-        Assert.Empty(Played(fc));
+        BuildFire();
+        fire.OnComplete();
+        fire.OnComplete();
+        Assert.False(bigFire.activeSelf);
+        Assert.Empty(Kit.Played(fire));
     }
 
-    static void Owl()
+    static void BuildOwl()
     {
-        Load(() =>
+        Kit.Load(() =>
         {
-            cat = World();
-            fs = A<FingersScript>("F");
-            page = Off(G()).AddComponent<PageBehavior>();
-            var o = Go("Owl");
-            Tr(o.transform);
-            var oc = A<OwlController>(o, "armature", arm = A<UnityArmatureComponent>(o), "flyAudioClip", C("fly"));
-            owl = A<OwlRayController>(o, "ray", P(), "rotateLeft", V(10), "rotateCenter", V(40), "rotateRight", V(70), "time", 1f, "idleTime", 1f, "hateTime", 1f, "flyingSpeed", 1f,
-                "destoryPos", P(0, 3), "alarmAudioClip", C("alarm"), "coughAudioClips", new[] { C("cough") }, "fingersScript", fs, "owlController", oc, "detectPage", page, "scanArea", G(), "scanLight", G(), "alarmLight", G(), "resetPos", P(9));
-            var p = Go("P", 20);
-            p.tag = "Player";
-            Tr(p.transform, t: false);
-            pl = A<PlayerIsHideComponent>(p).transform;
-            Tr(A<HidePlayerComponent>(Go("H", 3)), 2);
+            catPoint = Kit.World();
+            fingers = Kit.Add<FingersScript>("Fingers");
+            owlPage = Kit.Add<PageBehavior>("Page");
+            owlPage.gameObject.SetActive(false);
+            var owl = Kit.AddWithAudio<OwlController>("Owl", "armature", owlArmature = Kit.Add<UnityArmatureComponent>("Armature"),
+                "flyAudioClip", Kit.Clip("fly"));
+            Kit.AddCollider(owl, 0.5f, true);
+            owlRay = Kit.Set(owl.gameObject.AddComponent<OwlRayController>(), "ray", Kit.Point(), "rotateLeft", Vector3.forward * 10,
+                "rotateCenter", Vector3.forward * 40, "rotateRight", Vector3.forward * 70, "time", 1f, "idleTime", 1f, "hateTime", 1f,
+                "flyingSpeed", 1f, "destoryPos", Kit.Point(0, 3), "alarmAudioClip", Kit.Clip("alarm"), "fingersScript", fingers,
+                "coughAudioClips", new[] { Kit.Clip("cough") }, "owlController", owl, "detectPage", owlPage, "scanArea", Kit.Go("Area"),
+                "scanLight", Kit.Go("Light"), "alarmLight", Kit.Go("Alarm"), "resetPos", Kit.Point(9));
+            player = Kit.AddCollider(Kit.Add<PlayerIsHideComponent>("Player", 20)).transform;
+            player.tag = "Player";
+            Kit.AddCollider(Kit.Add<HidePlayerComponent>("HidingSpot", 3), 2, true);
         });
+    }
+
+    static (string, float) OwlAnimation => (owlArmature.animation.lastAnimationName, owlArmature.animation.timeScale);
+
+    static void MovePlayerTo(float x)
+    {
+        player.position = Vector3.right * x;
+        Kit.Run(0.06f);
     }
 
     [Fact]
     public void OwlSweepsCoughsCatchesAndFliesOff()
     {
-        Owl();
-        Run(1.5f);
-        Assert.InRange(owl.ray.eulerAngles.z, 50, 60);
-        Assert.Equal((HATE, ("owl_hate", 2f)), (State.owlState, An));
-        Run(1f);
-        Assert.Equal((IDLE, ("owl_idle", 0.25f)), (State.owlState, An));
-        At(0);
-        arm.FrameEvent("Owl_Fly");
-        Assert.True(!fs.enabled && cat.position == owl.resetPos.position);
-        Assert.Equal(new[] { "cough", "alarm", "fly" }, Played(owl));
-        Set(page, "pageState", PAGE_OPEN);
-        State.owlState = FLY;
-        Run(0.5f);
-        Assert.Equal(0, owl.transform.position.y);
-        Set(page, "pageState", PAGE_CLOSE);
-        Run(1f);
-        Assert.InRange(owl.transform.position.y, 0.9, 1.1);
-        Run(2.5f);
-        Assert.False(owl);
+        BuildOwl();
+        Kit.Run(1.5f);
+        Assert.InRange(owlRay.ray.eulerAngles.z, 50, 60);
+        Assert.Equal((ObjectStateList.OwlState.HATE, ("owl_hate", 2f)), (Kit.State.owlState, OwlAnimation));
+        Kit.Run(1);
+        Assert.Equal((ObjectStateList.OwlState.IDLE, ("owl_idle", 0.25f)), (Kit.State.owlState, OwlAnimation));
+        MovePlayerTo(0);
+        owlArmature.FrameEvent("Owl_Fly");
+        Assert.True(!fingers.enabled && catPoint.position == owlRay.resetPos.position);
+        Assert.Equal(new[] { "cough", "alarm", "fly" }, Kit.Played(owlRay));
+        Kit.Set(owlPage, "pageState", ObjectStateList.PageState.PAGE_OPEN);
+        Kit.State.owlState = ObjectStateList.OwlState.FLY;
+        Kit.Run(0.5f);
+        Assert.Equal(0, owlRay.transform.position.y);
+        Kit.Set(owlPage, "pageState", ObjectStateList.PageState.PAGE_CLOSE);
+        Kit.Run(1);
+        Assert.InRange(owlRay.transform.position.y, 0.9, 1.1);
+        Kit.Run(2.5f);
+        Assert.False(owlRay);
     }
 
     [Fact]
     public void OwlIgnoresHiddenPlayerAndCatchesNoneWhenFlying()
     {
-        Owl();
-        At(3);
-        At(0.75f);
-        Assert.True(fs.enabled);
-        At(-0.25f);
-        Assert.False(fs.enabled);
-        At(20);
-        State.owlState = FLY;
-        Re(owl);
-        Assert.Equal(("owl_fly", 2f), An);
-        At(0);
-        Assert.Single(Played(owl), "alarm");
+        BuildOwl();
+        MovePlayerTo(3);
+        MovePlayerTo(0.75f);
+        Assert.True(fingers.enabled);
+        MovePlayerTo(-0.25f);
+        Assert.False(fingers.enabled);
+        MovePlayerTo(20);
+        Kit.State.owlState = ObjectStateList.OwlState.FLY;
+        Reenable(owlRay);
+        Assert.Equal(("owl_fly", 2f), OwlAnimation);
+        MovePlayerTo(0);
+        Assert.Single(Kit.Played(owlRay), "alarm");
     }
 
     [Fact]
     public void ClothMovesDownOnceWithMagnifyLocked()
     {
-        OwlChangeClothController c = null;
-        MagnifySystem m = null;
-        Load(() =>
+        OwlChangeClothController cloth = null;
+        Kit.Load(() =>
         {
-            m = A<MagnifySystem>("M");
-            c = A<OwlChangeClothController>("C", "animTime", 0.5f, "afterAnimWaittingTime", 0.5f, "moveTransform", s = P());
+            cloth = Kit.AddWithAudio<OwlChangeClothController>("Cloth", "animTime", 0.5f, "afterAnimWaittingTime", 0.5f,
+                "moveTransform", Kit.Point());
         });
-        Run(0.02f);
-        Sw(c, 0, 1);
-        Assert.False(m.IsLocked);
-        Sw(c, 0, -1);
-        Run(0.6f);
-        Assert.True(s.position.y == -1.5f && m.IsLocked);
-        Run(0.5f);
-        Assert.False(m.IsLocked || m.gameObject.activeSelf);
-        Sw(c, 0, -1);
-        Run(0.6f);
-        Assert.Equal(-1.5f, s.position.y);
+        var magnify = MagnifySystem.Instance;
+        Kit.Run(0.02f);
+        Kit.Swipe(cloth, 0, 1);
+        Assert.False(magnify.IsLocked);
+        Kit.Swipe(cloth, 0, -1);
+        Kit.Run(0.6f);
+        Assert.True(cloth.moveTransform.position.y == -1.5f && magnify.IsLocked);
+        Kit.Run(0.5f);
+        Assert.False(magnify.IsLocked || magnify.gameObject.activeSelf);
+        Kit.Swipe(cloth, 0, -1);
+        Kit.Run(0.6f);
+        Assert.Equal(-1.5f, cloth.moveTransform.position.y);
     }
 
     [Fact]
     public void JugAndSwitchLetHoneyFlowAndBeesLeave()
     {
-        HoneyJugController j = null;
-        SwitchController w = null;
-        BeeController b = null;
-        AudioSystem sc = null;
-        Load(() =>
+        HoneyJugController jug = null;
+        SwitchController honeySwitch = null;
+        BeeController bees = null;
+        AudioSystem sceneAudio = null;
+        HoneyController honey = null;
+        GameObject honeyHolder = null;
+        Kit.Load(() =>
         {
-            World();
-            A<MagnifySystem>("M");
-            j = A<HoneyJugController>("J", "honey", A<UnityArmatureComponent>("a"), "honeyArmatureHolder", G(), "interactable", false);
-            sc = A<AudioSystem>("S");
-            w = A<SwitchController>("W", "rotatePoint", s = P(), "rotationEnd", V(90), "rotateTimes", 2, "rotateLastTime", 0.2f, "audio_switchInScene", sc, "switchAudioClips", new[] { C("w") }, "successClip", C("ok"));
-            b = A<BeeController>("B", "bee", A<UnityArmatureComponent>("b"), "idlePaths", new[] { P(1) }, "idleMoveTime", 1f, "leavePaths", new[] { P(0, 5) }, "leaveMoveTime", 1f);
-            h = Off(G());
-            A<HoneyController>(h, "honey", A<UnityArmatureComponent>("c"), "honeyArmatureHolder", g = G(), "bees", b, "juicyAudioClip", C("j"), "noJuicyAudioClip", C("n"));
+            Kit.World();
+            jug = Kit.AddWithAudio<HoneyJugController>("Jug", "honey", Kit.Add<UnityArmatureComponent>("Pour"),
+                "honeyArmatureHolder", Kit.Go("Holder"), "interactable", false);
+            honeySwitch = Kit.AddWithAudio<SwitchController>("Switch", "rotatePoint", Kit.Point(), "rotationEnd", Vector3.forward * 90,
+                "rotateTimes", 2, "rotateLastTime", 0.2f, "audio_switchInScene", sceneAudio = Kit.Add<AudioSystem>("SceneAudio"),
+                "successClip", Kit.Clip("success"), "switchAudioClips", new[] { Kit.Clip("switch") });
+            bees = Kit.AddWithAudio<BeeController>("Bees", "bee", Kit.Add<UnityArmatureComponent>("Bee"), "idleMoveTime", 1f,
+                "idlePaths", new[] { Kit.Point(1) }, "leavePaths", new[] { Kit.Point(0, 5) }, "leaveMoveTime", 1f);
+            honey = Kit.AddWithAudio<HoneyController>("Honey", "honey", Kit.Add<UnityArmatureComponent>("Flow"), "bees", bees,
+                "honeyArmatureHolder", honeyHolder = Kit.Go("Holder"), "juicyAudioClip", Kit.Clip("juicy"),
+                "noJuicyAudioClip", Kit.Clip("dry"));
         });
-        Run(1.5f);
-        Assert.InRange(b.transform.position.x, 0.3f, 0.7f);
-        Sw(j, 1, 0);
-        State.owlState = FLY;
-        Re(j);
-        Sw(j, 0, 1);
-        Assert.False(State.isFlip_Jar);
-        Sw(j, -1, 0);
-        Assert.True(State.isFlip_Jar);
-        Re(h.transform);
-        Sw(w, 1, 0);
-        Sw(w, 1, 0);
-        Run(0.3f);
-        Assert.False(State.isUsed_Switch || s.eulerAngles.z != 45);
-        Sw(w, 1, 0);
-        Run(0.3f);
-        Assert.True(State.isUsed_Switch && s.eulerAngles.z == 90);
-        Assert.Equal(new[] { "ok", "w", "w" }, Played(sc).Concat(Played(w)));
-        Assert.Empty(Played(h.transform));
-        Re(h.transform);
-        Assert.Equal(ObjectStateList.BearState.RUN, State.bearState_Runaway);
-        Run(1.1f);
-        Assert.False(b.gameObject.activeSelf);
-        var hc = h.GetComponent<HoneyController>();
-        hc.PlayNoHoneyAnimation();
-        hc.PlayNoHoneyAnimation();
-        Assert.False(g.activeSelf);
-        Assert.Equal(new[] { "j", "n" }, Played(h.transform));
+        Kit.Run(1.5f);
+        Assert.InRange(bees.transform.position.x, 0.3f, 0.7f);
+        Kit.Swipe(jug, 1, 0);
+        Kit.State.owlState = ObjectStateList.OwlState.FLY;
+        Reenable(jug);
+        Kit.Swipe(jug, 0, 1);
+        Assert.False(Kit.State.isFlip_Jar);
+        Kit.Swipe(jug, -1, 0);
+        Assert.True(Kit.State.isFlip_Jar);
+        Reenable(honey);
+        Kit.Swipe(honeySwitch, 1, 0);
+        Kit.Swipe(honeySwitch, 1, 0);
+        Kit.Run(0.3f);
+        Assert.False(Kit.State.isUsed_Switch || honeySwitch.rotatePoint.eulerAngles.z != 45);
+        Kit.Swipe(honeySwitch, 1, 0);
+        Kit.Run(0.3f);
+        Assert.True(Kit.State.isUsed_Switch && honeySwitch.rotatePoint.eulerAngles.z == 90);
+        Assert.Equal(new[] { "success", "switch", "switch" }, Kit.Played(sceneAudio).Concat(Kit.Played(honeySwitch)));
+        Assert.Empty(Kit.Played(honey));
+        Reenable(honey);
+        Assert.Equal(ObjectStateList.BearState.RUN, Kit.State.bearState_Runaway);
+        Kit.Run(1.1f);
+        Assert.False(bees.gameObject.activeSelf);
+        honey.PlayNoHoneyAnimation();
+        honey.PlayNoHoneyAnimation();
+        Assert.False(honeyHolder.activeSelf);
+        Assert.Equal(new[] { "juicy", "dry" }, Kit.Played(honey));
     }
 
     [Fact]
     public void BearRunsToGateWhichOpensOnUpwardSwipe()
     {
-        BearRunaway br = null;
-        RoadBlocksControler rb = null;
-        CityGateController cg = null;
-        Load(() =>
+        BearRunaway bear = null;
+        RoadBlocksControler roadBlocks = null;
+        UnityArmatureComponent roadBlocksArmature = null;
+        CityGateController cityGate = null;
+        Kit.Load(() =>
         {
-            World();
-            fs = A<FingersScript>("F");
-            fs.enabled = false;
-            var o = Go("BearAndBee");
-            o.tag = "Character";
-            Tr(o.transform, t: false);
-            A<Pathfinding.AIPath>(o);
-            br = A<BearRunaway>(o, "runawayPoint", P(-5));
-            Tr(A<MovingBear>("MB", "t_targetPos", P(3), "bearRunaway", br));
-            rb = A<RoadBlocksControler>("RB", "roadBlocksArmature", arm = A<UnityArmatureComponent>("a"));
-            Tr(rb, t: false);
-            cg = A<CityGateController>("CG", "endPoint", P(0, 2), "gate", s = P(), "moveTime", 0.5f, "interactable", false);
-            Tr(A<GateAreaDetection>(h = Go("GA", -5), "fingersScript", fs, "roadBlocksControler", rb, "cityGateController", cg), 1);
+            Kit.World();
+            fingers = Kit.Add<FingersScript>("Fingers");
+            fingers.enabled = false;
+            bear = Kit.Set(Kit.Add<BearRunaway>("BearAndBee"), "runawayPoint", Kit.Point(-5));
+            bear.tag = "Character";
+            bear.gameObject.AddComponent<Pathfinding.AIPath>();
+            Kit.AddCollider(bear);
+            Kit.AddCollider(Kit.Set(Kit.Add<MovingBear>("MovingBear"), "t_targetPos", Kit.Point(3), "bearRunaway", bear), 0.5f, true);
+            roadBlocksArmature = Kit.Add<UnityArmatureComponent>("Blocks");
+            roadBlocks = Kit.AddWithAudio<RoadBlocksControler>("RoadBlocks", "roadBlocksArmature", roadBlocksArmature);
+            Kit.AddCollider(roadBlocks);
+            cityGate = Kit.AddWithAudio<CityGateController>("Gate", "endPoint", Kit.Point(0, 2), "gate", Kit.Point(), "moveTime", 0.5f,
+                "interactable", false);
         });
-        Run(1f);
-        Assert.Equal(3, br.transform.position.x);
-        Sw(cg, 0, 1);
-        Sw(rb, 0, 1);
-        Assert.True(An.Item1 == "Unabletolift" && EventManager.Instance.IsTriggered(100002));
-        State.bearState_Runaway = ObjectStateList.BearState.RUN;
-        Run(2f);
-        Assert.True(fs.enabled && !br && !h && !rb.GetInteractable() && !rb.GetComponent<Collider>().enabled);
-        Sw(rb, 0, 1);
-        Sw(cg, 0, -1);
-        Assert.Equal("damage", An.Item1);
-        Assert.Empty(Played(cg));
-        Sw(cg, 0, 1);
-        Run(0.6f);
-        Assert.Equal(2, s.position.y);
+        var gateArea = Kit.Set(Kit.Add<GateAreaDetection>("GateArea", -5), "fingersScript", fingers, "roadBlocksControler", roadBlocks,
+            "cityGateController", cityGate);
+        Kit.AddCollider(gateArea, 1, true);
+        Kit.Run(1);
+        Assert.Equal(3, bear.transform.position.x);
+        Kit.Swipe(cityGate, 0, 1);
+        Kit.Swipe(roadBlocks, 0, 1);
+        Assert.True(roadBlocksArmature.animation.lastAnimationName == "Unabletolift" && EventManager.Instance.IsTriggered(100002));
+        Kit.State.bearState_Runaway = ObjectStateList.BearState.RUN;
+        Kit.Run(2);
+        Assert.True(fingers.enabled && !bear && !gateArea && !roadBlocks.GetInteractable() && !roadBlocks.GetComponent<Collider>().enabled);
+        Kit.Swipe(roadBlocks, 0, 1);
+        Kit.Swipe(cityGate, 0, -1);
+        Assert.Equal("damage", roadBlocksArmature.animation.lastAnimationName);
+        Assert.Empty(Kit.Played(cityGate));
+        Kit.Swipe(cityGate, 0, 1);
+        Kit.Run(0.6f);
+        Assert.Equal(2, cityGate.gate.position.y);
     }
 }
