@@ -156,15 +156,18 @@ public class PropTests
     {
         Kit.Load(() => { });
         var pivot = Kit.Point();
-        var card = Kit.Set(Kit.Add<ShieldcardController>("Card"), "rotatePoint", pivot, "rotation", Vector3.forward * 60,
+        var card = Kit.Set(Kit.Add<ShieldcardController>("Card"), "rotatePoint", pivot, "rotation", Vector3.forward * -50,
             "upliftTime", 0.5f, "layTime", 0.5f);
         Kit.Swipe(card, 0, -5);
         Kit.Run(0.5f);
         Assert.Equal(Quaternion.identity, pivot.rotation);
         Kit.Swipe(card, 0, 5);
         Kit.Run(0.5f);
-        Assert.Equal(60, pivot.eulerAngles.z, 2);
-        Kit.Run(0.6f);
+        Assert.Equal(310, pivot.eulerAngles.z, 2);
+        // It lays back through the 50 degrees it rose, not round the other way.
+        Kit.Run(0.3f);
+        Assert.InRange(pivot.eulerAngles.z, 320, 340);
+        Kit.Run(0.3f);
         Assert.Equal(Quaternion.identity, pivot.rotation);
     }
 

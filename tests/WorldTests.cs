@@ -13,7 +13,7 @@ public class WorldTests
     static UnityArmatureComponent owlArmature;
     static PageBehavior owlPage;
     static FingersScript fingers;
-    static Transform catPoint, player;
+    static Transform catPoint, player, scanArea;
 
     static void Reenable(Component component)
     {
@@ -107,23 +107,26 @@ public class WorldTests
             owlPage.gameObject.SetActive(false);
             var owl = Kit.AddWithAudio<OwlController>("Owl", "armature", owlArmature = Kit.Add<UnityArmatureComponent>("Armature"),
                 "flyAudioClip", Kit.Clip("fly"));
-            Kit.AddCollider(owl, 0.5f, true);
-            owlRay = Kit.Set(owl.gameObject.AddComponent<OwlRayController>(), "ray", Kit.Point(), "rotateLeft", Vector3.forward * 10,
-                "rotateCenter", Vector3.forward * 40, "rotateRight", Vector3.forward * 70, "time", 1f, "idleTime", 1f, "hateTime", 1f,
+            owl.gameObject.AddComponent<Rigidbody>();
+            var ray = Kit.Go("Ray", parent: owl).transform;
+            // The searchlight's trigger hangs under the sweeping ray; the owl hears it through its Rigidbody.
+            scanArea = Kit.AddCollider(Kit.Go("ScanArea", 0, -3, 0, ray).transform, 0.25f, true).transform;
+            owlRay = Kit.Set(owl.gameObject.AddComponent<OwlRayController>(), "ray", ray, "rotateLeft", Vector3.forward * -40,
+                "rotateCenter", Vector3.zero, "rotateRight", Vector3.forward * 40, "time", 1f, "idleTime", 1f, "hateTime", 1f,
                 "flyingSpeed", 1f, "destoryPos", Kit.Point(0, 3), "alarmAudioClip", Kit.Clip("alarm"), "fingersScript", fingers,
-                "coughAudioClips", new[] { Kit.Clip("cough") }, "owlController", owl, "detectPage", owlPage, "scanArea", Kit.Go("Area"),
+                "coughAudioClips", new[] { Kit.Clip("cough") }, "owlController", owl, "detectPage", owlPage, "scanArea", scanArea.gameObject,
                 "scanLight", Kit.Go("Light"), "alarmLight", Kit.Go("Alarm"), "resetPos", Kit.Point(9));
-            player = Kit.AddCollider(Kit.Add<PlayerIsHideComponent>("Player", 20)).transform;
+            player = Kit.AddCollider(Kit.Add<PlayerIsHideComponent>("Player", 20), 0.25f).transform;
             player.tag = "Player";
-            Kit.AddCollider(Kit.Add<HidePlayerComponent>("HidingSpot", 3), 2, true);
+            Kit.AddCollider(Kit.Add<HidePlayerComponent>("HidingSpot", -1, -2.8f), 0.5f, true);
         });
     }
 
     static (string, float) OwlAnimation => (owlArmature.animation.lastAnimationName, owlArmature.animation.timeScale);
 
-    static void MovePlayerTo(float x)
+    static void MovePlayerTo(float x, float y = 0)
     {
-        player.position = Vector3.right * x;
+        player.position = new Vector3(x, y);
         Kit.Run(0.06f);
     }
 
@@ -131,12 +134,14 @@ public class WorldTests
     public void OwlSweepsCoughsCatchesAndFliesOff()
     {
         BuildOwl();
-        Kit.Run(1.5f);
-        Assert.InRange(owlRay.ray.eulerAngles.z, 50, 60);
+        Kit.Run(0.5f);
+        // From left (-40) to centre the short way, below the owl.
+        Assert.InRange(owlRay.ray.eulerAngles.z, 335, 345);
+        Kit.Run(1);
         Assert.Equal((ObjectStateList.OwlState.HATE, ("owl_hate", 2f)), (Kit.State.owlState, OwlAnimation));
         Kit.Run(1);
         Assert.Equal((ObjectStateList.OwlState.IDLE, ("owl_idle", 0.25f)), (Kit.State.owlState, OwlAnimation));
-        MovePlayerTo(0);
+        MovePlayerTo(scanArea.position.x, scanArea.position.y);
         owlArmature.FrameEvent("Owl_Fly");
         Assert.True(!fingers.enabled && catPoint.position == owlRay.resetPos.position);
         Assert.Equal(new[] { "cough", "alarm", "fly" }, Kit.Played(owlRay));
@@ -155,16 +160,20 @@ public class WorldTests
     public void OwlIgnoresHiddenPlayerAndCatchesNoneWhenFlying()
     {
         BuildOwl();
-        MovePlayerTo(3);
-        MovePlayerTo(0.75f);
-        Assert.True(fingers.enabled);
-        MovePlayerTo(-0.25f);
+        // Above the owl, where the sweep from -40 to 40 never passes, then hidden in its path.
+        MovePlayerTo(0, 3);
+        Kit.Run(2);
+        MovePlayerTo(-1, -2.8f);
+        Kit.Run(2);
+        Assert.DoesNotContain("alarm", Kit.Played(owlRay));
+        MovePlayerTo(1, -2.8f);
+        Kit.Run(1.5f);
         Assert.False(fingers.enabled);
         MovePlayerTo(20);
         Kit.State.owlState = ObjectStateList.OwlState.FLY;
         Reenable(owlRay);
         Assert.Equal(("owl_fly", 2f), OwlAnimation);
-        MovePlayerTo(0);
+        MovePlayerTo(scanArea.position.x, scanArea.position.y);
         Assert.Single(Kit.Played(owlRay), "alarm");
     }
 

@@ -193,9 +193,16 @@ namespace DG.Tweening
         {
             return new TweenerCore<Quaternion, Vector3, QuaternionOptions>(target, duration, () =>
             {
-                Vector3 start = target.eulerAngles;
-                return t => target.eulerAngles = Vector3.Lerp(start, endValue, t);
+                Vector3 start = target.eulerAngles, change = endValue - start;
+                change = new Vector3(Shortest(change.x), Shortest(change.y), Shortest(change.z));
+                return t => target.eulerAngles = start + change * t;
             });
+        }
+
+        // Each angle turns the short way, never more than 180 degrees, as DOTween's default rotate mode does.
+        static float Shortest(float degrees)
+        {
+            return degrees - 360 * (float)Math.Round(degrees / 360);
         }
 
         // From the start position through the points at constant speed.
