@@ -88,7 +88,8 @@ public class BeeController : ExtendedInteractiveObject
         audio_bee.PlayAudio(angryAudioClip);
 
         PlayChase();
-        // The idle loop is not paused here, so both tweens move the transform together.
+        // The idle loop is paused, so only the leave path moves the transform.
+        idlePath.Pause();
         leavePath.Play();
     }
 

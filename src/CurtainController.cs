@@ -75,10 +75,11 @@ public class CurtainController : InteractiveObject
         Vector3 r2 = curtains[2].localEulerAngles;
 
 
-        // Stops when time reaches lastingTime without a final assignment, so the last frame lands
-        // just short of the target.
+        // time advances first, so the last frame reaches lastingTime and Lerp, which clamps, lands
+        // on the target.
         while (time < lastingTime)
         {
+            time += Time.deltaTime;
             curtains[0].localPosition = Vector3.Lerp(p0, positions[0], time / lastingTime);
             curtains[1].localPosition = Vector3.Lerp(p1, positions[1], time / lastingTime);
             curtains[2].localPosition = Vector3.Lerp(p2, positions[2], time / lastingTime);
@@ -87,7 +88,6 @@ public class CurtainController : InteractiveObject
             curtains[0].localEulerAngles = Vector3.Lerp(r0, rotations[0], time / lastingTime);
             curtains[1].localEulerAngles = Vector3.Lerp(r1, rotations[1], time / lastingTime);
             curtains[2].localEulerAngles = Vector3.Lerp(r2, rotations[2], time / lastingTime);
-            time += Time.deltaTime;
             yield return 0;
         }
 
@@ -107,13 +107,13 @@ public class CurtainController : InteractiveObject
 
         while (time < lastingTime)
         {
+            time += Time.deltaTime;
             curtains[3].localPosition = Vector3.Lerp(p3, positions[3], time / lastingTime);
             curtains[4].localPosition = Vector3.Lerp(p4, positions[4], time / lastingTime);
             curtains[5].localPosition = Vector3.Lerp(p5, positions[5], time / lastingTime);
             curtains[3].localEulerAngles = Vector3.Lerp(r3, rotations[3], time / lastingTime);
             curtains[4].localEulerAngles = Vector3.Lerp(r4, rotations[4], time / lastingTime);
             curtains[5].localEulerAngles = Vector3.Lerp(r5, rotations[5], time / lastingTime);
-            time += Time.deltaTime;
             yield return 0;
         }
     }

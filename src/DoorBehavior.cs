@@ -152,8 +152,8 @@ public class DoorBehavior : ExtendedInteractiveObject {
 
     private void Awake()
     {
-		// Captured before any OnEnable rotation change, so OnEnable can restore the rest angle.
-		defaultAngle = transform.localEulerAngles;
+		// Captured before any OnEnable rotation change, so OnEnable can restore the holder's rest angle.
+		if (hasDoor) defaultAngle = doorHolder.localEulerAngles;
     }
 
     void Start () {
@@ -164,25 +164,25 @@ public class DoorBehavior : ExtendedInteractiveObject {
 	void Update () {
 		switch (doorStatus) {
 			case DoorStatus.DOOR_CLOSEDOWN:
-				doorHolder.rotation = Quaternion.Lerp(doorHolder.rotation, Quaternion.LookRotation(closeAngle), Time.deltaTime * rotationSpeed);
+				doorHolder.rotation = Quaternion.Lerp(doorHolder.rotation, Quaternion.Euler(closeAngle), Time.deltaTime * rotationSpeed);
 				if (doorHolder.rotation.eulerAngles == defaultAngle) {
 					doorStatus = DoorStatus.DOOR_CLOSE;
 				}
 				break;
 
 			case DoorStatus.DOOR_OPENUP:
-				doorHolder.rotation = Quaternion.Lerp(doorHolder.rotation, Quaternion.LookRotation(openAngle), Time.deltaTime * rotationSpeed);
+				doorHolder.rotation = Quaternion.Lerp(doorHolder.rotation, Quaternion.Euler(openAngle), Time.deltaTime * rotationSpeed);
 				Debug.Log(doorHolder.rotation.eulerAngles);
 
 				if(openDirection == OpenDirection.LEFT || openDirection == OpenDirection.RIGHT){
-					// eulerAngles wraps into 0..360, so opening is done once y falls to 300 or
-					// below, i.e. 60 degrees past the 0/360 wrap.
-					if(doorHolder.rotation.eulerAngles.y <= 360 - 60){
+					// Opening is done once the door has turned 60 degrees from its rest angle, either
+					// way; DeltaAngle takes the turn across the 0/360 wrap.
+					if(Mathf.Abs(Mathf.DeltaAngle(defaultAngle.y, doorHolder.rotation.eulerAngles.y)) >= 60){
 						doorStatus = DoorStatus.DOOR_OPEN;
 					}
 				}
 				if(openDirection == OpenDirection.UP || openDirection == OpenDirection.DOWN){
-					if(doorHolder.rotation.eulerAngles.z <= 360 - 60){
+					if(Mathf.Abs(Mathf.DeltaAngle(defaultAngle.z, doorHolder.rotation.eulerAngles.z)) >= 60){
 						doorStatus = DoorStatus.DOOR_OPEN;
 					}
 				}

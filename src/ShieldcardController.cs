@@ -17,8 +17,9 @@ public class ShieldcardController : InteractiveObject {
     }
 
     void uplift() {
-        // Resetting to identity makes a repeated swipe restart the lift from flat instead of from
-        // the current angle.
+        // A repeated swipe ends the running lift or lay, and resetting to identity restarts the
+        // lift from flat instead of from the current angle.
+        rotatePoint.DOKill();
         rotatePoint.rotation = Quaternion.identity;
         rotatePoint.DORotate(rotation, upliftTime).SetEase(Ease.InFlash).OnComplete(lay);
     }

@@ -89,7 +89,10 @@ public class NavigationTests
 
     static DoorBehavior AddDoor(float x, bool interactable)
     {
-        var door = Kit.AddWithAudio<DoorBehavior>("Door", "checkRadius", 1f, "hasDoor", true, "doorHolder", Kit.Go("DoorHolder").transform,
+        // The holder rests at 90 degrees, apart from its door, and opens to -60.
+        var holder = Kit.Go("DoorHolder").transform;
+        holder.eulerAngles = Vector3.forward * 90;
+        var door = Kit.AddWithAudio<DoorBehavior>("Door", "checkRadius", 1f, "hasDoor", true, "doorHolder", holder, "openAngle", Vector3.forward * -60,
             "openAudioClip", new[] { Kit.Clip("open") }, "lockDownAudioClip", new[] { Kit.Clip("lock") }, "interactable", interactable);
         door.transform.position = new Vector3(x, 0, 0);
         return Kit.Set(door, "detectionPos", door.transform);
@@ -261,6 +264,9 @@ public class NavigationTests
         Assert.True(catPoint.position == door.transform.position);
         Kit.Run(1);
         Assert.True(door.RequestEntrance());
+        // It turned about z alone, 60 degrees and more from its rest.
+        var turned = GameObject.Find("DoorHolder").transform.eulerAngles;
+        Assert.True(turned == new Vector3(0, 0, turned.z) && turned.z < 30);
         Assert.Equal(new[] { "open" }, Kit.Played(door));
     }
 
@@ -285,7 +291,10 @@ public class NavigationTests
         Assert.Equal(new[] { "lock" }, Kit.Played(lockedDoor));
         Assert.Empty(Kit.Played(door));
         Kit.Swipe(door, 0, 1);
-        Kit.Run(0.1f);
+        // Not open before it has turned 60 degrees.
+        Kit.Run(0.04f);
+        Assert.False(door.RequestEntrance());
+        Kit.Run(0.2f);
         Kit.Swipe(page, 0, -1);
         Assert.Equal(ObjectStateList.PageState.PAGE_FLIPDOWN, page.GetPageState());
     }

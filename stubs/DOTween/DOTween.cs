@@ -149,7 +149,7 @@ namespace DG.Tweening
 
     public static class DOTween
     {
-        static TweenRunner runner;
+        internal static TweenRunner runner;
 
         public static Sequence Sequence()
         {
@@ -197,6 +197,12 @@ namespace DG.Tweening
                 change = new Vector3(Shortest(change.x), Shortest(change.y), Shortest(change.z));
                 return t => target.eulerAngles = start + change * t;
             });
+        }
+
+        // Ends the live tweens that move target, without completing them.
+        public static void DOKill(this Transform target)
+        {
+            if (DOTween.runner) DOTween.runner.tweens.ForEach(t => t.killed |= t.target == target);
         }
 
         // Each angle turns the short way, never more than 180 degrees, as DOTween's default rotate mode does.
