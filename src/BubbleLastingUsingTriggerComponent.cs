@@ -9,7 +9,7 @@ public class BubbleLastingUsingTriggerComponent : BubbleComponent
     protected override void OnAwake()
     {
         // Hidden until the event fires.
-        MonoSingleton<EventManager>.Instance.AddEvent((int)triggerID, Trigger);
+        EventManager.Instance.AddEvent((int)triggerID, Trigger);
         bubble.SetActive(false);
     }
 

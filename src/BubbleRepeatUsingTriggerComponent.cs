@@ -13,7 +13,7 @@ public class BubbleRepeatUsingTriggerComponent : BubbleComponent
 
     protected override void OnAwake()
     {
-        MonoSingleton<EventManager>.Instance.AddEvent((int)triggerID, Trigger);
+        EventManager.Instance.AddEvent((int)triggerID, Trigger);
         bubble.SetActive(false);
     }
 

@@ -143,7 +143,7 @@ public class DoorBehavior : ExtendedInteractiveObject {
 		
 		if(hasDoor){
 			doorStatus = DoorStatus.DOOR_CLOSE;
-			doorHolder.transform.localEulerAngles = defaultAngle;
+			doorHolder.localEulerAngles = defaultAngle;
 		}
 		else{
 			doorStatus = DoorStatus.DOOR_OPEN;

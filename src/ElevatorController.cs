@@ -60,7 +60,7 @@ public class ElevatorController : MonoBehaviour
                 lockCat.Cancel();
                 audio_elevator.PlayAudio(stopAudioClip);
             }
-        } ); ;
+        });
     }
 
     void LockCat()

@@ -26,7 +26,7 @@ public class HoneyController : ExtendedInteractiveObject
     private void OnEnable()
     {
         // Both flags must be set; either alone leaves the honey hidden.
-        if ((ObjectStateList._instance.isFlip_Jar && ObjectStateList._instance.isUsed_Switch)) { PlayHoneyAnimation(); }
+        if (ObjectStateList._instance.isFlip_Jar && ObjectStateList._instance.isUsed_Switch) { PlayHoneyAnimation(); }
     }
 
     void Start()

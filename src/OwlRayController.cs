@@ -112,7 +112,7 @@ public class OwlRayController : ExtendedInteractiveObject {
         audio_Owl = GetComponent<AudioSystem>();
         // The ray is snapped to rotateLeft first because the sequence starts at centre and returns
         // to left; each leg takes time seconds, so a full sweep takes 4 * time.
-        ray.transform.rotation = Quaternion.Euler(rotateLeft);
+        ray.rotation = Quaternion.Euler(rotateLeft);
         Sequence mySequence = DOTween.Sequence();
         TweenerCore<Quaternion, Vector3, QuaternionOptions> tc_0 = ray.DORotate(rotateCenter, time).SetEase(Ease.Linear);
         TweenerCore<Quaternion, Vector3, QuaternionOptions> tc_1 = ray.DORotate(rotateRight, time).SetEase(Ease.Linear);

@@ -16,8 +16,8 @@ public class TablaSenoCoseno
             // Indexed by whole degrees 0 to 359, e.g. SenArray[90] is 1.
             for (int i = 0; i < 360; i++)
             {
-                SenArray[i] = (float)Mathf.Sin(i * (Mathf.PI / 180));
-                CosArray[i] = (float)Mathf.Cos(i * (Mathf.PI / 180));
+                SenArray[i] = Mathf.Sin(i * (Mathf.PI / 180));
+                CosArray[i] = Mathf.Cos(i * (Mathf.PI / 180));
             }
             hasInstanced = true;
         }

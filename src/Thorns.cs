@@ -21,7 +21,7 @@ public class Thorns : ExtendedInteractiveObject {
 	AudioClip[] thornsFlipAudioClips;
 
 	public override void Tap(float tapPosX, float tapPosY, float tapPosZ) {
-		DebugText("{0} is being Tapped, tapPos is {1},{2},{3}", gameObject.transform.parent.name, tapPosX, tapPosY, tapPosZ);
+		DebugText("{0} is being Tapped, tapPos is {1},{2},{3}", transform.parent.name, tapPosX, tapPosY, tapPosZ);
 	}
 
 	public override void Swipe(float startX, float startY, float endX, float endY, float velocityX, float velocityY) {
