@@ -1,7 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using DigitalRubyShared;
 
 /// <summary>
@@ -82,8 +80,7 @@ public class OwlRayController : ExtendedInteractiveObject {
     private void OnEnable() {
         // The state lives on the shared ObjectStateList, so a re-enabled owl that has already
         // flown resumes flying instead of restarting its idle cycle.
-        ObjectStateList.OwlState owlState = ObjectStateList._instance.owlState;
-        switch (owlState) {
+        switch (ObjectStateList._instance.owlState) {
             //如果是起飞状态就直接起飞
             case ObjectStateList.OwlState.FLY:
                 owlController.PlayFly();
@@ -114,12 +111,10 @@ public class OwlRayController : ExtendedInteractiveObject {
         // to left; each leg takes time seconds, so a full sweep takes 4 * time.
         ray.rotation = Quaternion.Euler(rotateLeft);
         Sequence mySequence = DOTween.Sequence();
-        TweenerCore<Quaternion, Vector3, QuaternionOptions> tc_0 = ray.DORotate(rotateCenter, time).SetEase(Ease.Linear);
-        TweenerCore<Quaternion, Vector3, QuaternionOptions> tc_1 = ray.DORotate(rotateRight, time).SetEase(Ease.Linear);
-        TweenerCore<Quaternion, Vector3, QuaternionOptions> tc_2 = ray.DORotate(rotateCenter, time).SetEase(Ease.Linear);
-        TweenerCore<Quaternion, Vector3, QuaternionOptions> tc_3 = ray.DORotate(rotateLeft, time).SetEase(Ease.Linear);
-
-        mySequence.Append(tc_0).Append(tc_1).Append(tc_2).Append(tc_3).SetLoops(-1).Play();
+        mySequence.Append(ray.DORotate(rotateCenter, time).SetEase(Ease.Linear))
+            .Append(ray.DORotate(rotateRight, time).SetEase(Ease.Linear))
+            .Append(ray.DORotate(rotateCenter, time).SetEase(Ease.Linear))
+            .Append(ray.DORotate(rotateLeft, time).SetEase(Ease.Linear)).SetLoops(-1).Play();
     }
 
     // Update is called once per frame

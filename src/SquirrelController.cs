@@ -19,8 +19,7 @@ public class SquirrelController : ExtendedInteractiveObject
     /// </summary>
     void OnEnable()
     {
-        var state = ObjectStateList._instance.dayNightState;
-        switch (state)
+        switch (ObjectStateList._instance.dayNightState)
         {
             case ObjectStateList.DayNightState.Night:
                 SetInteractable(false);
