@@ -87,7 +87,7 @@ public class BearController : ExtendedInteractiveObject
         bubbleComponent.OnStepComplete += () =>
         {
             // Fires event 100001 once, on the first completed bubble step.
-            EventManager.Instance.TriggerIfNotTriggered(100001);
+            EventManager.Instance.TriggerIfNotTriggered((int)TriggerEventID.BearFirstBubble);
         };
 
         state = InnerState.Walk;
@@ -130,7 +130,7 @@ public class BearController : ExtendedInteractiveObject
             audio_bear.PlayAudio(refuseAudioClip);
             armature.armature.flipX = false;
             armature.animation.FadeIn("refuse", -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
-            EventManager.Instance.TriggerIfNotTriggered(100003);
+            EventManager.Instance.TriggerIfNotTriggered((int)TriggerEventID.BearRefuse);
         }
     }
 

@@ -11,7 +11,7 @@ public class OwlController : InteractiveObject {
     private void Awake() {
         // The listener is registered in Awake, so frame events fired by the first animation are
         // caught; it relies on audio_armature, which is only set in Start.
-        armature.AddEventListener("frameEvent", OnAnimationEventHandler);
+        armature.AddEventListener(EventObject.FRAME_EVENT, OnAnimationEventHandler);
     }
 
 

@@ -34,7 +34,7 @@ public class RoadBlocksControler : ExtendedInteractiveObject {
 	public void PlayUnable() {
 		roadBlocksArmature.animation.FadeIn("Unabletolift", -1, 1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
 		audio_block.PlayAudio(liftClip);
-		EventManager.Instance.TriggerIfNotTriggered(100002);
+		EventManager.Instance.TriggerIfNotTriggered((int)TriggerEventID.RoadBlocksUnableToLift);
 	}
 
 	public void PlayDamage() {
