@@ -95,21 +95,21 @@ public class PageBehavior : InteractiveObject {
 		DebugText("Swipping {0}", gameObject.name);
 		// One flag serves both branches; the first branch's states differ from the second's, so at
 		// most one branch flips.
-		bool doorsAllOpened = false;
+		bool doorPassable = false;
 		// An upward swipe on an open page needs at least one listed door passable, not every door.
 		if (pageState == ObjectStateList.PageState.PAGE_OPEN && velocityY > 0) {
 			// if there are not any doors there, just flip it
 			if(flipUpDoors.Length == 0){
-				doorsAllOpened = true;
+				doorPassable = true;
 			}
 			else{
 				foreach (DoorBehavior d in flipUpDoors)
 					if (d.RequestEntrance()) {
-						doorsAllOpened = true;
+						doorPassable = true;
 						break;
 					}
 			}
-			if (doorsAllOpened && !flipUpDisable) {
+			if (doorPassable && !flipUpDisable) {
 				pageState = ObjectStateList.PageState.PAGE_FLIPUP;
 				audio_page.PlayAudio(flipAudioClips);
 				ObjectStateList._instance.isFliping = true;
@@ -125,16 +125,16 @@ public class PageBehavior : InteractiveObject {
 		if (pageState == ObjectStateList.PageState.PAGE_CLOSE && velocityY < 0) {
 			// if there are not any doors there, just flip it
 			if(flipDownDoors.Length == 0){
-				doorsAllOpened = true;
+				doorPassable = true;
 			}
 			else{
 				foreach (DoorBehavior d in flipDownDoors)
 					if (d.RequestEntrance()) {
-						doorsAllOpened = true;
+						doorPassable = true;
 						break;
 					}
 			}
-			if (doorsAllOpened && !flipDownDisable) {
+			if (doorPassable && !flipDownDisable) {
 				pageState = ObjectStateList.PageState.PAGE_FLIPDOWN;
 				audio_page.PlayAudio(flipAudioClips);
 				ObjectStateList._instance.isFliping = true;
