@@ -3,25 +3,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
-
-namespace DG.Tweening.Plugins.Options
-{
-    public struct QuaternionOptions
-    {
-    }
-}
-
-namespace DG.Tweening.Core
-{
-    public class TweenerCore<T1, T2, TPlugOptions> : Tweener
-    {
-        internal TweenerCore(Transform target, float duration, Func<Action<float>> setup) : base(target, duration, setup)
-        {
-        }
-    }
-}
 
 namespace DG.Tweening
 {
@@ -189,9 +170,9 @@ namespace DG.Tweening
             });
         }
 
-        public static TweenerCore<Quaternion, Vector3, QuaternionOptions> DORotate(this Transform target, Vector3 endValue, float duration)
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
-            return new TweenerCore<Quaternion, Vector3, QuaternionOptions>(target, duration, () =>
+            return new Tweener(target, duration, () =>
             {
                 Vector3 start = target.eulerAngles, change = endValue - start;
                 change = new Vector3(Shortest(change.x), Shortest(change.y), Shortest(change.z));
